@@ -118,7 +118,7 @@ public static class Program
         var line = indent + t.gameObject.name + " " + t.localPosition;
         if (t.localScale.x != 1) line += " scale " + t.localScale;
         if (t.GetComponent<tk2dTextMesh>() is { } text) line += " \"" + text.text + "\"";
-        if (t.GetComponent<tk2dSprite>() is { } sprite) line += " sprite " + sprite.spriteId;
+        if (t.GetComponent<tk2dSprite>() is { } sprite) line += " sprite " + sprite.spriteId + (sprite.color.a < 1 ? $" alpha {sprite.color.a:0.##}" : "");
         if (t.GetComponent<tk2dSpriteAnimator>()?.CurrentClip is { } clip) line += " playing " + clip;
         if (t.GetComponent<Image>() is { } image) line += $" [{image.sprite?.name}] fill {image.fillAmount}";
         Console.WriteLine(line);
