@@ -46,7 +46,7 @@ public static class GameScene
         Set(thunder, "thunderAnimator", Add<tk2dSpriteAnimator>("Bolt", thunder.transform, 0, 0, false));
 
         var vine = Add<tk2dSprite>("VineController", null, 0, -6);
-        var levels = new Transform[9];
+        var levels = new Transform[8];
         for (var i = 0; i < levels.Length; i++)
         {
             levels[i] = Make("Level" + i, vine.transform, 0, 1.52f * i).transform;

@@ -183,7 +183,7 @@ public class SpawnManager : Sigleton<SpawnManager>
 
             // Each stage lasts about 20 s of waves. Stages run 0, 1, 2, and the last one stays
             // until play ends.
-            if (ts.Seconds >= 20 && currentGroupIndex + 1 <= 2)
+            if (ts.TotalSeconds >= 20 && currentGroupIndex + 1 <= 2)
             {
                 // This also ends the special-hat loop, so it is restarted next to the new group's
                 // loop. The old ramp has already cancelled itself at 15 s, so only one AddSpeed

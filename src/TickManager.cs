@@ -27,6 +27,8 @@ public class TickManager : Sigleton<TickManager>
 
     private void OnGameStart(int index)
     {
+        TimeSecond = 60;
+        StopAllCoroutines();
         StartCoroutine(Timer());
     }
 

@@ -65,6 +65,7 @@ public class UIRoot : Sigleton<UIRoot>
 		}
 		// The next button shows only when a later level is already cleared. For example, with
 		// levels cleared up to 3 and level 2 being played, it is shown.
+		nextBtn.SetActive(false);
 		if (Sigleton<GameManager>.Instance.currentIndex < maxStar)
 		{
 			nextBtn.SetActive(true);

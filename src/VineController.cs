@@ -41,6 +41,7 @@ public class VineController : Sigleton<VineController>
         {
             print("WIN");
             Sigleton<GameManager>.Instance.OnGameWin();
+            return;
         }
         if (mLevelArray[index].childCount == 0)
         {
@@ -66,8 +67,9 @@ public class VineController : Sigleton<VineController>
     [ContextMenu("DDDDDD")]
     public void CutDown()
     {
-        // -6 is the bottom set by Reset. At or below it, neither the position nor the index moves.
-        if (sprite.transform.localPosition.y <= -6)
+        // -6 is the bottom set by Reset. At or below it, or at index 0, neither the position nor
+        // the index moves.
+        if (sprite.transform.localPosition.y <= -6 || index <= 0)
         {
             return;
         }

@@ -58,6 +58,9 @@ public class FlowTests : GameTest
         Assert.NotNull(Find("btnGameOver"));
         Assert.Equal("0", Get<tk2dTextMesh>("FinalResult").text);
         Assert.Null(Find("btnNext"));
+        Do("call StartUI OnClickLv 0", "wait 1.5");
+        Assert.True(Game.IsPlaying);
+        Assert.Equal("59", Get<tk2dTextMesh>("Timer").text);
     }
 
     [Fact]
@@ -69,6 +72,9 @@ public class FlowTests : GameTest
         Assert.NotNull(Find("GameOverPanel"));
         Assert.Equal("58", Get<tk2dTextMesh>("FinalResult").text);
         Assert.NotNull(Find("btnNext"));
+        Do("call StartUI OnClickLv 3", "wait 1", "touch GreenHatEnemy(Clone)");
+        Assert.Equal("58", Get<tk2dTextMesh>("FinalResult").text);
+        Assert.Null(Find("btnNext"));
     }
 
     [Fact]
@@ -83,7 +89,7 @@ public class FlowTests : GameTest
         var left = Tick.TimeSecond;
         Run(2);
         Assert.Equal(left, Tick.TimeSecond);
-        Assert.Equal(1, Find("Level8").transform.GetChild(0).localScale.x);
+        Assert.Equal(1, Find("Level7").transform.GetChild(0).localScale.x);
         Restart();
         Assert.Equal(left / 20, Sigleton<SaveManager>.Instance.Load()[0].stars);
     }
@@ -96,6 +102,8 @@ public class FlowTests : GameTest
         Assert.Equal(-6, vine.localPosition.y);
         Do("call VineController GrowUp", "wait 1.1", "call VineController CutDown", "wait 1.1");
         Assert.Equal(-6, vine.localPosition.y, 3);
+        Do("call VineController GrowUp", "wait 0.5", "call VineController CutDown", "wait 1");
+        Assert.Equal(-6 + 1.52f, vine.localPosition.y, 3);
     }
 
     [Fact]
