@@ -16,7 +16,7 @@ public class SpawnManager : Sigleton<SpawnManager>
     /// <summary>
     /// 敌人预设
     /// </summary>
-    private GameObject enemyPrafab;
+    private GameObject enemyPrefab;
     /// <summary>
     /// 敌人预设路径
     /// </summary>
@@ -84,7 +84,7 @@ public class SpawnManager : Sigleton<SpawnManager>
         //开始游戏
         Sigleton<GameManager>.Instance.GameStart += StartGame;
         //解析json，初始化坐标组
-        Foo();
+        ParseCoordinateGroups();
     }
 
     // Use this for initialization
@@ -107,7 +107,7 @@ public class SpawnManager : Sigleton<SpawnManager>
 
     private void StartGame(int index)
     {
-        enemyPrafab = Resources.Load<GameObject>(enemyPath);
+        enemyPrefab = Resources.Load<GameObject>(enemyPath);
         enemySpPrefab = Resources.Load<GameObject>(enemySpPath);
 
         // Each start begins with empty pools.
@@ -126,7 +126,7 @@ public class SpawnManager : Sigleton<SpawnManager>
     /// <summary>
     /// 解析Json，生成坐标组列表
     /// </summary>
-    private void Foo()
+    private void ParseCoordinateGroups()
     {
         // Shape: groups (one per stage, picked by currentGroupIndex), then patterns (one picked at
         // random per wave), then coordinates (one hat each).
@@ -134,14 +134,14 @@ public class SpawnManager : Sigleton<SpawnManager>
             JsonConvert.DeserializeObject<List<List<List<Coordinate>>>>(jsonAsset.text);
     }
 
-    private void PrintList(List<List<Coordinate>> mlist)
+    private void PrintList(List<List<Coordinate>> group)
     {
-        for (var i = 0; i < mlist.Count; i++)
+        for (var i = 0; i < group.Count; i++)
         {
             var sb = new StringBuilder();
-            foreach (var mlist2 in mlist[i])
+            foreach (var coordinate in group[i])
             {
-                sb.Append(mlist2 + ",");
+                sb.Append(coordinate + ",");
             }
             print(sb);
         }
@@ -164,13 +164,13 @@ public class SpawnManager : Sigleton<SpawnManager>
         while (Sigleton<GameManager>.Instance.IsPlaying)
         {
             var group = CoordinateGroupList[groupId];
-            var index = Random.Range(0, @group.Count);
-            for (var i = 0; i < @group[index].Count; i++)
+            var index = Random.Range(0, group.Count);
+            for (var i = 0; i < group[index].Count; i++)
             {
                 // x indexes the row positions from GizmosHelper and y the six heights, so both
                 // must stay within those arrays.
-                var xoffset = xoffsets[@group[index][i].x];
-                var yoffset = yoffsets[@group[index][i].y];
+                var xoffset = xoffsets[group[index][i].x];
+                var yoffset = yoffsets[group[index][i].y];
                 var go = Spawn();
                 go.transform.localPosition = new Vector3(xoffset, yoffset, 0);
                 go.transform.localEulerAngles = Vector3.zero;
@@ -232,7 +232,7 @@ public class SpawnManager : Sigleton<SpawnManager>
         // A new instance is added first so both paths take the last pooled object below.
         if (EnemyList.Count <= 0)
         {
-            go = Instantiate(enemyPrafab);
+            go = Instantiate(enemyPrefab);
             EnemyList.Add(go);
         }
         go = EnemyList[EnemyList.Count - 1];
