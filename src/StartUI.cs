@@ -40,7 +40,7 @@ public class StartUI : Sigleton<StartUI>
     /// </summary>
     private const string BTN_CLICK_CLIP_PATH = "btnclick";
 
-    private AudioSource mAduioSource;
+    private AudioSource mAudioSource;
 
     /// <summary>
     /// 团队面板
@@ -109,7 +109,7 @@ public class StartUI : Sigleton<StartUI>
         if (Screen.height / Screen.width == 2)
         {
             gameBG.scale = new Vector3(1, 1.13f, 1);
-            var n = (Vector3)gameBGz.transform.localPosition;
+            var n = gameBGz.transform.localPosition;
             gameBGz.scale = new Vector3(1.020882f, 1.13f, 1);
             gameBGz.transform.localPosition = new Vector3(n.x, 0.59f, 0);
             topGroup.transform.localPosition = new Vector3(0, -1.8f, 0);
@@ -123,7 +123,7 @@ public class StartUI : Sigleton<StartUI>
     {
         mCanvasGroup = GetComponent<CanvasGroup>();
         btnClickClip = Resources.Load<AudioClip>(BTN_CLICK_CLIP_PATH);
-        mAduioSource = GetComponent<AudioSource>();
+        mAudioSource = GetComponent<AudioSource>();
 
         // A missing key means sound on; only a stored 0 mutes.
         if (PlayerPrefs.HasKey("bg_flag") && PlayerPrefs.GetInt("bg_flag") == 0)
@@ -339,7 +339,7 @@ public class StartUI : Sigleton<StartUI>
 
     private void PlayClickEffect()
     {
-        mAduioSource.PlayOneShot(btnClickClip);
+        mAudioSource.PlayOneShot(btnClickClip);
     }
 
 
@@ -376,7 +376,7 @@ public class StartUI : Sigleton<StartUI>
 
         Sigleton<HornorManager>.Instance.UpdateInfo();
         // Progress is the star total over 24; 12 stars gives 0.5.
-        Sigleton<AchieveManager>.Instance.UpdateAchievePercent((float)Sigleton<AchieveManager>.Instance.GetStarsNumAndUpdate() / 24.0f);
+        Sigleton<AchieveManager>.Instance.UpdateAchievePercent(Sigleton<AchieveManager>.Instance.GetStarsNumAndUpdate() / 24.0f);
 
     }
     /// <summary>
