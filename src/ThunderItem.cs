@@ -18,7 +18,7 @@ public class ThunderItem : ItemBase
         if (c.tag == "Player" || c.tag == "invincible")
         {
             c.GetComponentInParent<PlayerWear>().PlayThunderEffect();
-            Sigleton<ThunderManager>.Instance.PlayThunerHit();
+            Sigleton<ThunderManager>.Instance.PlayThunderHit();
             Sigleton<NewSpawnManager>.Instance.DizzierLast(5f);
             Recycle();
         }
@@ -29,7 +29,7 @@ public class ThunderItem : ItemBase
         if (c.transform.tag == "Player" || c.transform.tag == "invincible")
         {
             Sigleton<NewSpawnManager>.Instance.DizzierLast(5f);
-            Sigleton<ThunderManager>.Instance.PlayThunerHit();
+            Sigleton<ThunderManager>.Instance.PlayThunderHit();
             Recycle();
         }
     }

@@ -28,7 +28,7 @@ public class ThunderManager : Sigleton<ThunderManager>
     /// <summary>
     /// 播放闪电砸脸效果
     /// </summary>
-    public void PlayThunerHit()
+    public void PlayThunderHit()
     {
         StartCoroutine(PlayThunderHitAni());
     }
