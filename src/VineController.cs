@@ -56,7 +56,7 @@ public class VineController : Sigleton<VineController>
     }
 
 
-    [ContextMenu("GGGGGGGGGG")]
+    [ContextMenu("GrowUp")]
     public void GrowUp()
     {
         // Post-increment, so LevelsGrowUp gets the index before the step. Each step raises the
@@ -64,7 +64,7 @@ public class VineController : Sigleton<VineController>
         transform.DOLocalMoveY(transform.localPosition.y + 1.52f, 1.0f).OnComplete(() => { LevelsGrowUp(index++); });
     }
 
-    [ContextMenu("DDDDDD")]
+    [ContextMenu("CutDown")]
     public void CutDown()
     {
         // -6 is the bottom set by Reset. At or below it, or at index 0, neither the position nor
